@@ -1,5 +1,3 @@
-using IMobileSdkAdsUnityPlugin;
-
 // スタティック型のアドインフォ情報（サンプルとして「Banner」と「FullScreenAd」を作ってます）
 public static class AdInfos
 {

@@ -5,6 +5,11 @@ using UnityEngine;
 /// </summary>
 public class Character
 {
+    /// <summary>
+    /// The "no character chosen" value; characters are numbered 1, 2 and 3.
+    /// </summary>
+    public const int None = 0;
+
     public string name;
     public string blood;
     public string birthday;

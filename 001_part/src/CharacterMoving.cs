@@ -37,7 +37,7 @@ public class CharacterMoving : MonoBehaviour {
 	private BottomMenuControl bottomMenu;
 	private static bool showCameraBadge = false;
 
-	private int PlayingIndex = -1;
+	private int PlayingIndex = 0;
 
 	/// <summary>
 	/// TryPlayItem draws a number in 0..maxThreshold-1. Below oldThreshold an item is played, and

@@ -48,6 +48,32 @@ public class Constants {
     internal static readonly string WELCOME_MESSAGE = "はじめまして！よろしくね！";
 
     /// <summary>
+    /// Names of scene objects for GameObject.Find and of dialog children for transform.Find. The
+    /// callers join the parts: UPGRADE_DLG + UPGRADE_DLG_BOTTOM_PANEL + UPGRADE_DLG_BTN_POSITIVE is
+    /// "Panel/BottomPanel/ButtonPositive", and ADD_TO_ALBUM_PANEL + IMAGE is
+    /// "ItemAddedPanel/AlbumImage".
+    /// </summary>
+    public const string OTHER_SE_OBJECT = "objSE";
+    public const string OVERLAY_CANVAS = "OverlayCanvas";
+    public const string OBJ_BOTTOM_MENU = "BottomMenu";
+    public const string OBJ_HOME_CANVAS = "HomeCanvas";
+    public const string CHARACTER_OBJECT = "Character";
+    public const string NUM_HEART_OBJECT = "NumHeartPoint";
+    public const string TOP_PANEL = "TopPanel";
+    public const string OBJ_SCROLLRECT = "ScrollRect";
+    public const string DIALOG_SCROLL_RECT = "ScrollRect";
+    public const string DIALOG_ZOMBIE = "ZombieImage";
+    public const string UPGRADE_DLG = "Panel/";
+    public const string UPGRADE_DLG_BOTTOM_PANEL = "BottomPanel/";
+    public const string UPGRADE_DLG_BTN_POSITIVE = "ButtonPositive";
+    public const string UPGRADE_DLG_BTN_NOT_ENOUGH = "ButtonNotEnough";
+    public const string ADD_TO_ALBUM_PANEL = "ItemAddedPanel";
+    public const string ALBUM_ITEM_NO = "ItemNo";
+    public const string IMAGE = "/AlbumImage";
+    public const string ITEM_DESC = "/ItemDescription";
+    public const string SCREENSHOT_SOCIAL_DLG = "ScreenshotImage";
+
+    /// <summary>
     /// The opening texts contain control markers (the R, E and ER letters) around the characters of
     /// key terms; keep them intact when editing, because the display code that reads them is not
     /// shown here.

@@ -653,7 +653,7 @@ public class SaveData
         PlayerPrefs.SetInt(OPENING_TUTORIAL, firstRun ? 0 : 1);
     }
 
-    private static string REVIEW_STATUS;
+    private static string REVIEW_STATUS = "REVIEW_STATUS";
     private static bool REVIEW_DSP;
 
     public static bool LoadReviewStatus()

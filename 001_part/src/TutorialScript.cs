@@ -17,6 +17,7 @@ public class TutorialScript : MonoBehaviour {
     /// Index 8 and index 24 are set from outside this class.
     /// </summary>
     public static bool[] tutorSteps = new bool[32];
+    public enum TutorialStep { clickHintAndChangeNameButton = 8 }
     public static bool showMenuClicked = false;
 
     /// <summary>
