@@ -110,8 +110,8 @@ public static class Scenes
 
 		BottomMenuControl menu = Obj (Constants.OBJ_BOTTOM_MENU, home).AddComponent<BottomMenuControl> ();
 		Transform m = menu.transform;
-		menu.menuShow = Ui<Image> ("MenuShow", m).gameObject;
-		menu.menuHide = Ui<Image> ("MenuHide", m).gameObject;
+		menu.menuShow = Ui<Image> ("ShowImage", m).gameObject;
+		menu.menuHide = Button ("ShowMenu", home).gameObject;
 		menu.b1 = Button ("BuyItemsButton", m).gameObject;
 		menu.b2 = Button ("DinnerButton", m).gameObject;
 		menu.b3 = Button ("AlbumButton", m).gameObject;
@@ -124,7 +124,6 @@ public static class Scenes
 		menu.badge2 = Ui<Image> ("Badge2", m).gameObject;
 		menu.badge3 = Ui<Image> ("Badge3", m).gameObject;
 		menu.badge4 = Ui<Image> ("Badge4", m).gameObject;
-		Button ("ShowMenu", home);
 
 		Ui<Canvas> (Constants.OVERLAY_CANVAS);
 

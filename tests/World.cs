@@ -34,6 +34,7 @@ public abstract class World
 		}
 		Host.NewWorld ();
 		Debug.exceptions.Clear ();
+		Scenes.ExtendHome = null;
 		Scenes.Register ();
 	}
 
