@@ -45,15 +45,17 @@ namespace UnityEngine
 		// Row 0 is the bottom of the texture, as in Unity.
 		public byte[] EncodeToPNG ()
 		{
-			using (var bitmap = new SKBitmap (width, height, SKColorType.Rgba8888, SKAlphaType.Unpremul)) {
-				for (int y = 0; y < height; y++)
-					for (int x = 0; x < width; x++) {
-						Color c = pixels[y * width + x];
-						bitmap.SetPixel (x, height - 1 - y, new SKColor (Byte (c.r), Byte (c.g), Byte (c.b), Byte (c.a)));
-					}
-				using (SKData data = bitmap.Encode (SKEncodedImageFormat.Png, 100))
-					return data.ToArray ();
-			}
+			// Filled as one RGBA buffer: SKBitmap.SetPixel draws each pixel and takes seconds for a screen.
+			var rgba = new byte[width * height * 4];
+			for (int y = 0; y < height; y++)
+				for (int x = 0; x < width; x++) {
+					Color c = pixels[y * width + x];
+					int i = ((height - 1 - y) * width + x) * 4;
+					rgba[i] = Byte (c.r); rgba[i + 1] = Byte (c.g); rgba[i + 2] = Byte (c.b); rgba[i + 3] = Byte (c.a);
+				}
+			using (SKImage image = SKImage.FromPixelCopy (new SKImageInfo (width, height, SKColorType.Rgba8888, SKAlphaType.Unpremul), rgba))
+			using (SKData data = image.Encode (SKEncodedImageFormat.Png, 100))
+				return data.ToArray ();
 		}
 
 		public bool LoadImage (byte[] data)

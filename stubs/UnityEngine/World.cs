@@ -103,7 +103,16 @@ namespace UnityEngine
 			while (!co.done) {
 				if (co.owner.destroyed) { co.done = true; return; }
 				IEnumerator top = co.stack.Peek ();
-				if (!top.MoveNext ()) {
+				bool more;
+				try {
+					more = top.MoveNext ();
+				} catch (Exception e) {
+					// as in Unity, the exception is logged and the coroutine ends
+					Debug.LogException (e);
+					co.done = true;
+					return;
+				}
+				if (!more) {
 					co.stack.Pop ();
 					if (co.stack.Count == 0) co.done = true;
 					continue;
