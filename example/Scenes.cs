@@ -111,7 +111,7 @@ public static class Scenes
 		BottomMenuControl menu = Obj (Constants.OBJ_BOTTOM_MENU, home).AddComponent<BottomMenuControl> ();
 		Transform m = menu.transform;
 		menu.menuShow = Ui<Image> ("ShowImage", m).gameObject;
-		menu.menuHide = Button ("ShowMenu", home).gameObject;
+		menu.menuHide = Ui<Image> ("HideImage", m).gameObject;
 		menu.b1 = Button ("BuyItemsButton", m).gameObject;
 		menu.b2 = Button ("DinnerButton", m).gameObject;
 		menu.b3 = Button ("AlbumButton", m).gameObject;
@@ -124,6 +124,7 @@ public static class Scenes
 		menu.badge2 = Ui<Image> ("Badge2", m).gameObject;
 		menu.badge3 = Ui<Image> ("Badge3", m).gameObject;
 		menu.badge4 = Ui<Image> ("Badge4", m).gameObject;
+		Button ("ShowMenu", home);
 
 		Ui<Canvas> (Constants.OVERLAY_CANVAS);
 

@@ -238,9 +238,9 @@ public class GameManager : MonoBehaviour {
 			}
 		}
 		Debug.Log ("Heart before adding background generated: " + heartNum);
-		int heartInt = (int) Math.Floor (heartFractionalNum);
+		double heartInt = Math.Floor (heartFractionalNum);
 		double heartFract = heartFractionalNum - heartInt;
-		BigInteger heart = new BigInteger (heartInt);
+		BigInteger heart = new BigInteger (heartInt.ToString ("0"));
 		heartNum += heart;
 		totalEarned += heart;
 		heartFractionalNum = heartFract;

@@ -32,6 +32,8 @@ public class PushNotifyManager : MonoBehaviour
         // Hearts per second used for the delays. For example, a rate of 50 gives 5 hearts/s, so
         // being 100 hearts short gives a delay of 20 s plus NOTIFY_DELAY, 23 s in all.
         double heartGenDelayRate = GameManager.heartGenRate / 10d;
+        canBuyItem = false;
+        canUpgrade = false;
 
         // Only the first unbought item in itemArray order is considered, because the loop breaks
         // after it.
