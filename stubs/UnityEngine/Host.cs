@@ -43,7 +43,8 @@ namespace UnityEngine
 			}
 		}
 
-		public static void LoadScene (string name) { World.Current.BuildScene (name); }
+		// Loads a scene now, as SceneManager.LoadScene does at the end of a frame.
+		public static void LoadScene (string name) { World.Current.LoadScene (name); }
 
 		public static void Step (int frames = 1)
 		{

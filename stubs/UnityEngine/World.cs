@@ -169,10 +169,16 @@ namespace UnityEngine
 			if (sceneToLoad != null) {
 				string name = sceneToLoad;
 				sceneToLoad = null;
-				foreach (GameObject g in objects.ToList ())
-					if (!g.destroyed && g.transform.parent == null && !g.keepOnLoad) Kill (g);
-				BuildScene (name);
+				LoadScene (name);
 			}
+		}
+
+		// The old scene's objects go (not the DontDestroyOnLoad ones) and the new one is built.
+		public void LoadScene (string name)
+		{
+			foreach (GameObject g in objects.ToList ())
+				if (!g.destroyed && g.transform.parent == null && !g.keepOnLoad) Kill (g);
+			BuildScene (name);
 		}
 
 		void Kill (Object obj)
