@@ -62,7 +62,7 @@ namespace UnityEngine
 		public static bool Tap (GameObject target)
 		{
 			Button b = target == null ? null : target.GetComponent<Button> ();
-			bool taken = b != null && b.enabled && b.interactable;
+			bool taken = b != null && b.enabled;
 			if (taken) b.onClick.Invoke ();
 			Step ();
 			return taken;
@@ -84,9 +84,7 @@ namespace UnityEngine
 		public static void Drag (GameObject target, Vector2 from, Vector2 to)
 		{
 			var e = new PointerEventData { position = to, delta = to - from };
-			foreach (var h in target.GetComponents<IBeginDragHandler> ()) h.OnBeginDrag (e);
 			foreach (var h in target.GetComponents<IDragHandler> ()) h.OnDrag (e);
-			foreach (var h in target.GetComponents<IEndDragHandler> ()) h.OnEndDrag (e);
 			Step ();
 		}
 
@@ -94,7 +92,6 @@ namespace UnityEngine
 		{
 			var e = new PointerEventData { position = position };
 			foreach (var h in target.GetComponents<IPointerUpHandler> ()) h.OnPointerUp (e);
-			foreach (var h in target.GetComponents<IPointerClickHandler> ()) h.OnPointerClick (e);
 			Step ();
 		}
 

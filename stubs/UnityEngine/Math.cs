@@ -8,7 +8,6 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero { get { return new Vector2 (0f, 0f); } }
-		public static Vector2 one { get { return new Vector2 (1f, 1f); } }
 		public static Vector2 right { get { return new Vector2 (1f, 0f); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
 		public float magnitude { get { return (float)Math.Sqrt (sqrMagnitude); } }
@@ -24,7 +23,6 @@ namespace UnityEngine
 		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode (); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0f); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
-		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
 		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 		public static Vector2 MoveTowards (Vector2 current, Vector2 target, float maxDistanceDelta)
 		{
@@ -69,7 +67,6 @@ namespace UnityEngine
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color (float r, float g, float b) : this (r, g, b, 1f) { }
 		public static Color white { get { return new Color (1f, 1f, 1f, 1f); } }
-		public static Color clear { get { return new Color (0f, 0f, 0f, 0f); } }
 		public override string ToString () { return "RGBA(" + r.ToString ("F3") + ", " + g.ToString ("F3") + ", " + b.ToString ("F3") + ", " + a.ToString ("F3") + ")"; }
 	}
 

@@ -64,7 +64,6 @@ namespace UnityEngine
 	{
 		public static readonly List<string> openedURLs = new List<string> ();
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static int targetFrameRate { get; set; } = -1;
 
 		// PERSISTENT_DATA_PATH moves the saved data; by default it lies under the current folder.
 		public static string persistentDataPath {
@@ -141,7 +140,6 @@ namespace UnityEngine
 		}
 		public static string GetString (string key) { return GetString (key, ""); }
 		public static string GetString (string key, string defaultValue) { return Get (key, 's') ?? defaultValue; }
-		public static bool HasKey (string key) { return Values.ContainsKey (key); }
 
 		public static void DeleteAll ()
 		{

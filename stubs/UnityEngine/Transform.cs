@@ -60,9 +60,7 @@ namespace UnityEngine
 		public Transform FindChild (string n) { return Find (n); }
 
 		public void Translate (Vector3 translation) { localPosition += translation; }
-		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z)); }
-		public void Rotate (Vector3 angles) { eulerAngles += angles; }
-		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
+		public void Rotate (float x, float y, float z) { eulerAngles += new Vector3 (x, y, z); }
 	}
 
 	public class RectTransform : Transform

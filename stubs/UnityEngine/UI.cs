@@ -49,10 +49,7 @@ namespace UnityEngine.EventSystems
 	public interface IEventSystemHandler { }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown (PointerEventData eventData); }
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp (PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick (PointerEventData eventData); }
-	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag (PointerEventData eventData); }
 	public interface IDragHandler : IEventSystemHandler { void OnDrag (PointerEventData eventData); }
-	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag (PointerEventData eventData); }
 
 	public class PointerEventData
 	{
@@ -86,7 +83,6 @@ namespace UnityEngine.UI
 
 	public class Button : MonoBehaviour
 	{
-		public bool interactable = true;
 		public class ButtonClickedEvent : UnityEvent { }
 		public ButtonClickedEvent onClick = new ButtonClickedEvent ();
 	}

@@ -18,8 +18,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal IEnumerator routine;
-		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator> ();
 		internal float wakeAt;
 		internal Coroutine waitFor;
@@ -90,7 +88,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine)
 		{
-			var co = new Coroutine { owner = owner, routine = routine };
+			var co = new Coroutine { owner = owner };
 			co.stack.Push (routine);
 			coroutines.Add (co);
 			Advance (co);
