@@ -8,11 +8,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class StoryTests : World, IDisposable
+public class StoryTests : World
 {
-	// Scenes.ExtendHome lives outside what World resets; leave the home scene as found.
-	public void Dispose () { Scenes.ExtendHome = null; }
-
 	static string Line (string key) { return (string)typeof (Constants).GetField (key, BindingFlags.Static | BindingFlags.NonPublic).GetValue (null); }
 	static string Colored (string s) { return s.Replace ("R", "<color=#ff9c39ff>").Replace ("E", "</color>"); }
 

@@ -4,15 +4,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class TutorialTests : World, System.IDisposable
+public class TutorialTests : World
 {
 	public TutorialTests ()
 	{
 		TutorialPrefabs.Register ();
 		Scenes.ExtendHome = TutorialPrefabs.Home;
 	}
-
-	public void Dispose () { Scenes.ExtendHome = null; }
 
 	static string Message (string name) { return (string)typeof (Constants).GetField (name, BindingFlags.Static | BindingFlags.NonPublic).GetValue (null); }
 
