@@ -15,16 +15,6 @@ static class AlbumPrefabs
 		return s;
 	}
 
-	static GameObject Dialog (string name)
-	{
-		GameObject d = Scenes.Ui<Image> (name).gameObject;
-		Transform p = Scenes.Obj (Constants.ADD_TO_ALBUM_PANEL, d.transform).transform;
-		Scenes.Text ("ItemNo", p);
-		Scenes.Text ("ItemDescription", p);
-		Scenes.Ui<Image> ("AlbumImage", p);
-		return d;
-	}
-
 	static Transform Tile (string name, Transform parent)
 	{
 		Transform t = Scenes.Button (name, parent).transform;
@@ -60,18 +50,8 @@ static class AlbumPrefabs
 
 	static void Home ()
 	{
-		Transform home = GameObject.Find ("HomeCanvas").transform, room = GameObject.Find ("Background").transform;
-		GameObject pet = GameObject.Find ("Character");
-		pet.AddComponent<Rigidbody2D> ();
-		CharacterMoving moving = pet.AddComponent<CharacterMoving> ();
-		moving.c1 = Host.Sprite ("Omochi");
-		moving.anim1L = moving.anim1R = new[] { Host.Sprite ("Walk") };
-		Scenes.Obj ("Point", Scenes.Obj ("MovingPath", room).transform).transform.localPosition = pet.transform.localPosition;
-		GameObject pillow = GameObject.Find ("Pillow");
-		pillow.transform.localPosition = pet.transform.localPosition;
-		pillow.GetComponent<Image> ().sprite = Host.Sprite ("Pillow");
-		pillow.GetComponent<AnimationSprites> ().animArray1 = new[] { Host.Sprite ("Play") };
-		Scenes.Ui<Image> ("anim1Pillow", room);
+		Transform home = GameObject.Find ("HomeCanvas").transform;
+		Prefabs.PetByTheCushion ();
 
 		ScreenshotButton camera = Scenes.Button ("ScreenshotButton", home).gameObject.AddComponent<ScreenshotButton> ();
 		Host.Wire (camera.GetComponent<Button> (), camera.CaptureScreenshot);
@@ -102,8 +82,8 @@ static class AlbumPrefabs
 		SaveData.SaveItem (pillow.itemName, pillow);
 
 		Host.RegisterPrefab ("Prefabs/AlbumDialog", Album);
-		Host.RegisterPrefab ("Prefabs/TapAlbumItemDialog", () => Dialog ("TapAlbumItemDialog"));
-		Host.RegisterPrefab ("Prefabs/AddedToAlbumDialog", () => Dialog ("AddedToAlbumDialog"));
+		Host.RegisterPrefab ("Prefabs/TapAlbumItemDialog", () => Prefabs.PhotoDialog ("TapAlbumItemDialog"));
+		Host.RegisterPrefab ("Prefabs/AddedToAlbumDialog", () => Prefabs.PhotoDialog ("AddedToAlbumDialog"));
 		Host.RegisterPrefab ("Prefabs/SocialNetworkShareDialog", () => {
 			GameObject d = Scenes.Ui<Image> ("SocialNetworkShareDialog").gameObject;
 			Scenes.Ui<Image> (Constants.SCREENSHOT_SOCIAL_DLG, d.transform).sprite = Host.Sprite ("Blank", 4, 4);

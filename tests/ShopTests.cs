@@ -4,84 +4,15 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
+using static Prefabs;
 
 // Shop, snacks, ads and the review prompt, with the prefabs and menu wiring their scene would hold.
 public class ShopTests : World
 {
-	// Makes the objects along a slash path under root (reusing those there) and gives the last.
-	static Transform At (Transform root, string path)
-	{
-		foreach (string part in path.Split ('/')) root = (root == null ? null : root.Find (part)) ?? Scenes.Obj (part, root).transform;
-		return root;
-	}
-
-	static T At<T> (Transform root, string path) where T : Component
-	{
-		Transform t = At (root, path);
-		return t.GetComponent<T> () ?? t.gameObject.AddComponent<T> ();
-	}
-
-	static Button ButtonAt (Transform root, string path, UnityAction call = null)
-	{
-		At<Image> (root, path);
-		Button b = At<Button> (root, path);
-		if (call != null) Host.Wire (b, call);
-		return b;
-	}
-
-	static void Texts (Transform root, params string[] paths) { foreach (string p in paths) At<Text> (root, p); }
-	static void Images (Transform root, params string[] paths) { foreach (string p in paths) At<Image> (root, p); }
-
-	static void Prefabs ()
+	static void Register ()
 	{
 		Sprite[] art = Scenes.Furniture.Select (n => Host.Sprite (n)).ToArray ();
-		GameObject row = Host.RegisterPrefab ("Prefabs/ItemEntry", () => {
-			Transform r = ButtonAt (null, "ItemEntry").transform;
-			Texts (r, "Available/ItemBackground/ItemName", "Available/ItemBackground/ItemDescription", "Available/ItemGenRate/ItemGenRateText", "Unavailable/ConditionText/ConditionNum");
-			Images (r, "Available/ItemIcon", "Available/NewIndicator", "Available/AvailableMaxLvl", "Available/ItemGenRate/ItemGenRateImage/ItemGenRateImageMaxLvl");
-			At (r, "Available/AvailableMaxLvl").localScale = At (r, "Available/ItemGenRate/ItemGenRateImage/ItemGenRateImageMaxLvl").localScale = Vector3.zero;
-			InitPosition align = r.gameObject.AddComponent<InitPosition> ();
-			align.text = At (r, "Available/ItemGenRate/ItemGenRateText").gameObject;
-			align.heart = At (r, "Available/ItemGenRate/ItemGenRateImage").gameObject;
-			return r.gameObject;
-		});
-		Host.RegisterPrefab ("Prefabs/BuyingSellingDialog", () => {
-			FillItems fill = Scenes.Obj ("BuyingSellingDialog").AddComponent<FillItems> ();
-			fill.ItemEntryPrefab = row;
-			At<ScrollRect> (fill.transform, "ScrollRect");
-			fill.Container = At (fill.transform, "ScrollRect/Content").gameObject;
-			for (int n = 0; n < 10; n++) typeof (FillItems).GetField ("i" + (n + 1)).SetValue (fill, art[n]);
-			return fill.gameObject;
-		});
-		foreach (string name in new[] { "BuyItemDialog", "UpgradeItemDialog" })
-			Host.RegisterPrefab ("Prefabs/" + name, () => {
-				Transform d = Scenes.Obj (name).transform;
-				DismissCanvas dismiss = d.gameObject.AddComponent<DismissCanvas> ();
-				Texts (d, "Panel/TopPanel/ItemName", "Panel/TopPanel/ItemLevel", "Panel/TopPanel/ItemDescription", "Panel/MiddlePanel/ItemCurrentHeartGenText", "Panel/MiddlePanel/ItemNextHeartGenText", "Panel/BottomPanel/ItemHeartNeddedToPurchaseText");
-				Images (d, "Panel/TopPanel/ItemImageBackground/ItemImage", "Panel/MiddlePanel/HeartIcon", "Panel/MiddlePanel/HeartIcon2", "Panel/BottomPanel/HeartIcon5", "Panel/BottomPanel/ButtonNotEnough");
-				ButtonAt (d, "Panel/TopPanel/CloseIcon", () => dismiss.Dismiss (name));
-				ButtonAt (d, "Panel/BottomPanel/ButtonPositive");
-				BuyItemPositioning place = d.gameObject.AddComponent<BuyItemPositioning> ();
-				place.text1 = At (d, "Panel/MiddlePanel/ItemCurrentHeartGenText").gameObject;
-				place.heart1 = At (d, "Panel/MiddlePanel/HeartIcon").gameObject;
-				place.text2 = At (d, "Panel/MiddlePanel/ItemNextHeartGenText").gameObject;
-				place.heart2 = At (d, "Panel/MiddlePanel/HeartIcon2").gameObject;
-				place.text3 = At (d, "Panel/BottomPanel/ItemHeartNeddedToPurchaseText").gameObject;
-				place.heart3 = At (d, "Panel/BottomPanel/HeartIcon5").gameObject;
-				return d.gameObject;
-			});
-		Host.RegisterPrefab ("Prefabs/BuyItemAnimation", () => {
-			ItemAnimationManager fly = Scenes.Ui<Image> ("BuyItemAnimation").gameObject.AddComponent<ItemAnimationManager> ();
-			fly.animationSprites = fly.displaySprites = art;
-			fly.p1 = new Vector3 (0f, -500f, 0f);
-			return fly.gameObject;
-		});
-		Host.RegisterPrefab ("Prefabs/BuySuccessDialog", () => {
-			Transform b = Scenes.Obj ("BuySuccessDialog").transform;
-			Texts (b, "BuyUpgradeItemPanel/ItemName", "BuyUpgradeItemPanel/ItemDescription");
-			Images (b, "BuyUpgradeItemPanel/ItemImage");
-			return b.gameObject;
-		});
+		Shop (art);
 		GameObject meal = Host.RegisterPrefab ("Prefabs/DinnerEntry", () => {
 			Transform r = ButtonAt (null, "DinnerEntry").transform;
 			Texts (r, "Available/ItemInformation/ItemName", "Available/ItemInformation/ItemDescription", "Available/ItemInformation/ItemGenRate/ItemGenRateText", "Unavailable/ItemInformation/UnlockCondition", "Unavailable/ItemInformation/ItemGenRate/ItemGenRateText");
@@ -121,7 +52,7 @@ public class ShopTests : World
 		GameManager.SetActiveCharacter (1);
 		SaveData.SaveHeartNum (hearts);
 		SaveData.SaveTapNum (taps);
-		Prefabs ();
+		Register ();
 		Scenes.ExtendHome = WireMenu;
 		Host.LoadScene ("HomeScene");
 		Scenes.ExtendHome = null;

@@ -13,24 +13,6 @@ public class StoryTests : World
 	static string Line (string key) { return (string)typeof (Constants).GetField (key, BindingFlags.Static | BindingFlags.NonPublic).GetValue (null); }
 	static string Colored (string s) { return s.Replace ("R", "<color=#ff9c39ff>").Replace ("E", "</color>"); }
 
-	// The message box the tutorial prefabs share: its text and its button.
-	static GameObject Box (string name)
-	{
-		GameObject box = Scenes.Ui<Image> (name).gameObject;
-		Scenes.Text ("TutorialBottomText", box.transform);
-		Scenes.Button ("TutorialBottomButton", box.transform);
-		return box;
-	}
-
-	// A dialog's close icon, wired to DismissCanvas.Dismiss with the dialog's name.
-	static GameObject Dialog (string name)
-	{
-		GameObject d = Scenes.Obj (name);
-		DismissCanvas dismiss = d.AddComponent<DismissCanvas> ();
-		Scenes.Button ("CloseIcon", d.transform, () => dismiss.Dismiss (name));
-		return d;
-	}
-
 	// The opening: music, effects, the overlay and the slide that holds OpeningTutorial.
 	static void Opening ()
 	{
@@ -40,7 +22,7 @@ public class StoryTests : World
 			Scenes.Ui<Canvas> (Constants.OVERLAY_CANVAS);
 			Scenes.Ui<Image> ("Opening").gameObject.AddComponent<OpeningTutorial> ().openingSprites = Enumerable.Range (1, 4).Select (i => Host.Sprite ("slide" + i)).ToArray ();
 		});
-		Host.RegisterPrefab ("Prefabs/OpeningTutorial", () => Box ("OpeningTutorial"));
+		Host.RegisterPrefab ("Prefabs/OpeningTutorial", () => Prefabs.MessageBox ("OpeningTutorial"));
 		Host.LoadScene ("Opening");
 		Host.Step ();
 	}
@@ -65,18 +47,11 @@ public class StoryTests : World
 			Scenes.Obj ("TutorialManager").AddComponent<TutorialScript> ();
 			Scenes.Obj ("Cheat").AddComponent<Cheat> ();
 		};
-		Host.RegisterPrefab ("Prefabs/TutorialBottom", () => Box ("TutorialBottom"));
+		Host.RegisterPrefab ("Prefabs/TutorialBottom", () => Prefabs.MessageBox ("TutorialBottom"));
 		Host.RegisterPrefab ("Prefabs/TutorialArrow", () => Scenes.Ui<Image> ("TutorialArrow").gameObject.AddComponent<TutorialArrow> ().gameObject);
-		Host.RegisterPrefab ("Prefabs/AddedToAlbumDialog", () => {
-			GameObject d = Dialog ("AddedToAlbumDialog");
-			Transform p = Scenes.Obj ("ItemAddedPanel", d.transform).transform;
-			Scenes.Text ("ItemNo", p);
-			Scenes.Ui<Image> ("AlbumImage", p);
-			Scenes.Text ("ItemDescription", p);
-			return d;
-		});
+		Host.RegisterPrefab ("Prefabs/AddedToAlbumDialog", () => Prefabs.PhotoDialog ("AddedToAlbumDialog"));
 		Host.RegisterPrefab ("Prefabs/CheatingDialog", () => {
-			GameObject d = Dialog ("CheatingDialog");
+			GameObject d = Prefabs.Dialog ("CheatingDialog", "CloseIcon", new string[0]);
 			Scenes.Ui<InputField> ("CheatInputField", d.transform);
 			Scenes.Ui<InputField> ("TapCheatInputField", d.transform);
 			foreach (string b in new[] { "ResetHeart", "ResetTap", "StartEnding", "ResetEverything" }) Scenes.Button (b, d.transform);
@@ -168,7 +143,7 @@ public class StoryTests : World
 				Assert.Equal ("No.11", TextOf ("ItemNo"));
 				Assert.Equal ("そつぎょうしたポテチ", TextOf ("ItemDescription"));
 				Assert.Equal ("bye", Find<Image> ("AlbumImage").sprite.name);
-				Host.Tap ("CloseIcon");
+				Host.Tap ("AddedToAlbumDialog/CloseButton");
 			} else Host.Tap ("TutorialBottomButton");
 			Host.Run (2.1f);
 		}
