@@ -57,19 +57,22 @@ namespace UniRx
 
 		internal static IScheduler Clock {
 			get {
-				MainThreadDispatcher runner = Instance;
-				clock.AdvanceTo (clock.Now > Origin (Time.time) ? clock.Now : Origin (Time.time));
+				Instance.CatchUp ();
 				return clock;
 			}
 		}
 
-		static DateTimeOffset Origin (float t) { return DateTimeOffset.UnixEpoch.AddSeconds (t); }
+		void CatchUp ()
+		{
+			DateTimeOffset now = DateTimeOffset.UnixEpoch.AddSeconds (Time.time);
+			if (now > clock.Now) clock.AdvanceTo (now);
+		}
 
 		void Update ()
 		{
 			Action<long> handlers = update;
 			if (handlers != null) handlers (frame++);
-			if (Origin (Time.time) > clock.Now) clock.AdvanceTo (Origin (Time.time));
+			CatchUp ();
 		}
 	}
 

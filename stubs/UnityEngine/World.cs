@@ -30,7 +30,6 @@ namespace UnityEngine
 
 		public const float Step = 0.02f;
 		public float time;
-		public int frame;
 		public readonly List<GameObject> objects = new List<GameObject> ();
 		public readonly List<Coroutine> coroutines = new List<Coroutine> ();
 		public readonly List<Invocation> invokes = new List<Invocation> ();
@@ -132,7 +131,6 @@ namespace UnityEngine
 		public void Frame ()
 		{
 			time += Step;
-			frame++;
 			foreach (MonoBehaviour mb in Behaviours ().ToList ())
 				if (!mb.destroyed && mb.enabled && !mb.started) { mb.started = true; mb.Call ("Start"); }
 			foreach (MonoBehaviour mb in Behaviours ().ToList ())
