@@ -41,6 +41,7 @@ public class DialogTests : World
 		SaveData.SaveGrandHeartNum (2000);
 		Host.Run (1f);
 		Find<GameManager> ("GameManager").CancelInvoke ();
+		TimeUtil.SaveFirstTimePlaying (DateTime.Now.AddHours (-20));
 		s = Status ();
 		Assert.Equal ("カナ", s.name.text);
 		Assert.Equal ("1", s.day.text);
@@ -178,6 +179,7 @@ public class DialogTests : World
 		cushion.boughtByOmochi = cushion.addedToAlbumOmochi = true;
 		cushion.currentLevel = 5;
 		cushion.heartGenRate = 9;
+		cushion.heartGenPerLevel = cushion.heartNeededToUpgrade = 99;
 		SaveData.SaveItem (cushion.itemName, cushion);
 		HomePrefabs.BuyDinners (2);
 		Find<GameManager> ("GameManager").CancelInvoke ();
@@ -218,6 +220,9 @@ public class DialogTests : World
 		Assert.False (cushion.isBought ());
 		Assert.Equal (1, cushion.currentLevel);
 		Assert.Equal (SaveData.ITEM_1_GEN, cushion.heartGenRate);
+		Item fresh = new Item (SaveData.ITEM_1, SaveData.HeartNeeded (SaveData.ITEM_1));
+		Assert.Equal (fresh.heartGenPerLevel, cushion.heartGenPerLevel);
+		Assert.Equal (fresh.heartNeededToUpgrade, cushion.heartNeededToUpgrade);
 		Assert.True (cushion.addedToAlbumOmochi);
 
 		SaveData.SaveGrandHeartNum (GameManager.MAX_HEART_NUM - 1);

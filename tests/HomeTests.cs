@@ -56,17 +56,18 @@ public class HomeTests : World
 		Assert.Equal ("0", TextOf ("HeartText"));
 		Assert.Equal ("0/ 秒", TextOf ("HeartPerSecondText"));
 
-		HomePrefabs.Play (2, 1000, 0);
+		HomePrefabs.Play (2, 1000, 0, 1);
 		SaveData.SaveHeartNum (1234567);
 		SaveData.SaveFractionalHeartNum (0);
 		SaveData.SaveTapNum (150);
-		TimeUtil.SaveFirstTimePlaying (DateTime.Now.AddDays (-2));
+		TimeUtil.SaveFirstTimePlaying (DateTime.Now.AddHours (-68));
 		Load ("HomeScene");
 		Host.Run (2f);
-		// 110 while away (0.01 + 0.1 of the cushion's 1 per second), then 1.1 per second.
-		Assert.Equal ("1,234,679", TextOf ("HeartText"));
-		Assert.Equal ("1/ 秒", TextOf ("HeartPerSecondText"));
-		Assert.Equal ("1234679", SaveData.LoadHeartNum ().ToString ());
+		// 2,636.95 while away (0.01 + 0.1 of the cushion's 1 and the speaker's 25.27 per second),
+		// then whole hearts of 26.37 per second with the fraction carried: 53 from 53.69.
+		Assert.Equal ("1,237,256", TextOf ("HeartText"));
+		Assert.Equal ("26/ 秒", TextOf ("HeartPerSecondText"));
+		Assert.Equal ("1237256", SaveData.LoadHeartNum ().ToString ());
 		Assert.Equal ("3", TextOf ("NumDayText"));
 		Assert.Equal (Vector3.one, Scale ("Badge1"));
 		Assert.Equal (Vector3.one, Scale ("Badge2"));

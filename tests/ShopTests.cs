@@ -74,11 +74,14 @@ public class ShopTests : World
 	[Fact]
 	public void BuyFurniture ()
 	{
-		Home (15);
+		Home (515);
 		Assert.Equal (0f, Find<Image> ("Pillow").color.a);
 		Host.Tap ("ShowMenu");
 		Host.Tap ("BuyItemsButton");
 		Host.Step ();
+		// The speaker was affordable at the first refresh; the next one must take its buy away.
+		GameManager.heartNum = 15;
+		Host.Run (1f);
 		Transform speaker = Find ("Content/Item1");
 		Assert.Equal (Vector3.one, speaker.Find ("Unavailable").localScale);
 		Assert.Equal ("500", TextOf ("Item1/Unavailable/ConditionText/ConditionNum"));

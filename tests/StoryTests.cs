@@ -46,6 +46,7 @@ public class StoryTests : World
 			shot.potechiBreakupImage = Host.Sprite ("bye");
 			Scenes.Obj ("TutorialManager").AddComponent<TutorialScript> ();
 			Scenes.Obj ("Cheat").AddComponent<Cheat> ();
+			Scenes.Obj (Constants.TOP_PANEL, GameObject.Find ("OverlayCanvas").transform);
 		};
 		Host.RegisterPrefab ("Prefabs/TutorialBottom", () => Prefabs.MessageBox ("TutorialBottom"));
 		Host.RegisterPrefab ("Prefabs/TutorialArrow", () => Scenes.Ui<Image> ("TutorialArrow").gameObject.AddComponent<TutorialArrow> ().gameObject);
@@ -133,7 +134,11 @@ public class StoryTests : World
 
 		SaveData.setFirstRun (false);
 		TimeUtil.SaveFirstTimePlaying (DateTime.Now.AddHours (-140));
-		Host.Run (1.1f);
+		// A dialog still open beside the top panel holds the ending back; it starts once all the same.
+		GameObject open = Scenes.Obj ("OpenDialog", GameObject.Find ("OverlayCanvas").transform);
+		Host.Run (3.1f);
+		UnityEngine.Object.Destroy (open);
+		Host.Run (0.1f);
 		Assert.Equal ("EndingBGM", bgm.clip.name);
 		foreach (int n in new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 12, 13, 15, 16 }) {
 			Assert.Equal (Line ("POTECHI_ENDING_MESSAGE" + n), TextOf ("TutorialBottomText"));
@@ -152,6 +157,8 @@ public class StoryTests : World
 		Assert.Equal ("0", SaveData.LoadHeartNum ().ToString ());
 		Assert.Equal ("0", TextOf ("HeartText"));
 		Assert.Equal ("BGM", bgm.clip.name);
+		GameManager.BreakUp (true);
+		Host.Run (1f);
 		Assert.Empty (Debug.exceptions);
 	}
 
@@ -206,6 +213,7 @@ public class StoryTests : World
 		Burst (5);
 		Host.Tap ("StartEnding");
 		Assert.True (GameManager.isEnding);
+		Host.Step ();
 		Assert.Null (GameObject.Find ("CheatingDialog"));
 		Assert.Equal (Line ("POTECHI_ENDING_MESSAGE1"), TextOf ("TutorialBottomText"));
 
@@ -213,7 +221,14 @@ public class StoryTests : World
 		Host.Step (2);
 		Host.Tap ("HeartIcon");
 		Burst (5);
+		Item speaker = SaveData.LoadItem (SaveData.ITEM_2);
+		speaker.heartGenPerLevel = speaker.heartNeededToUpgrade = 99;
+		SaveData.SaveItem (speaker.itemName, speaker);
 		Host.Tap ("ResetEverything");
+		speaker = SaveData.LoadItem (SaveData.ITEM_2);
+		Item fresh = new Item (SaveData.ITEM_2, SaveData.HeartNeeded (SaveData.ITEM_2));
+		Assert.Equal (fresh.heartGenPerLevel, speaker.heartGenPerLevel);
+		Assert.Equal (fresh.heartNeededToUpgrade, speaker.heartNeededToUpgrade);
 		Assert.NotNull (GameObject.Find ("SplashScreen"));
 		Assert.Equal (0, SaveData.LoadActiveCharacter ());
 		Assert.True (SaveData.IsFirstRun ());

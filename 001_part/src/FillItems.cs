@@ -79,7 +79,8 @@ public class FillItems : MonoBehaviour
           gsList.Add(tempItem[i]);
 
           // The buy and upgrade conditions never hold together, so at most one handler is
-          // attached; otherwise the previous listener stays.
+          // attached; a row that meets neither keeps none.
+          setInactive(i);
           if (!item.isBought() && item.canBuy())
           {
             // Copied into locals so each closure keeps this row's item and icon rather than the

@@ -149,7 +149,7 @@ public class GameManager : MonoBehaviour {
 
         bottomMenu.showCameraBadge(false);
 
-        GameObject.Find ("NumDayText").GetComponent<Text> ().text = (GetNumberOfDayPassed () + 1).ToString ("#");
+        GameObject.Find ("NumDayText").GetComponent<Text> ().text = (Math.Floor (GetNumberOfDayPassed ()) + 1).ToString ("#");
 
 		isEnding =SaveData.IsEnding ();
 
@@ -349,12 +349,12 @@ public class GameManager : MonoBehaviour {
 		}
 		heartGenRate = multipliedHeart;
 
-		BigInteger intHeartEarnedParSec = heartEarnedParSec >= 1 ? new BigInteger (heartEarnedParSec.ToString ("#")) :  new BigInteger (0);
+		BigInteger intHeartEarnedParSec = heartEarnedParSec >= 1 ? new BigInteger (Math.Floor (heartEarnedParSec).ToString ("#")) :  new BigInteger (0);
 		heartNum = heartNum + intHeartEarnedParSec + (snsBonusInEffect ? intHeartEarnedParSec * SNS_SHARE_BONUS : 0);
 		heartNum += (videoBonusInEffect ? intHeartEarnedParSec * VIDEO_SHARE_BONUS : 0);
 
 
-		BigInteger intHeartGen = heartGen >= 1 ? new BigInteger (heartGen.ToString ("#")) :  new BigInteger (0);
+		BigInteger intHeartGen = heartGen >= 1 ? new BigInteger (Math.Floor (heartGen).ToString ("#")) :  new BigInteger (0);
 		currentEarned = currentEarned + intHeartGen + (snsBonusInEffect ? intHeartGen * SNS_SHARE_BONUS : 0);
 		currentEarned += (videoBonusInEffect ? intHeartGen * VIDEO_SHARE_BONUS : 0);
 
@@ -394,7 +394,7 @@ public class GameManager : MonoBehaviour {
 			SaveData.SaveFractionalHeartNum (heartFractionalNum);
 			old = grandTotal;
 			currentEarned = 0;
-            GameObject.Find("NumDayText").GetComponent<Text>().text = (GetNumberOfDayPassed() + 1).ToString("#");
+            GameObject.Find("NumDayText").GetComponent<Text>().text = (Math.Floor(GetNumberOfDayPassed()) + 1).ToString("#");
 
 			double hour = GetNumberOfHourRemaining ();
 			if (hour <= 0 && !isEnding) {
@@ -476,7 +476,8 @@ public class GameManager : MonoBehaviour {
 			Item item = SaveData.LoadItem (Item.GetItemNameByIndex (i));
 			item.heartGenRate = SaveData.HeartGen (item.itemName);
 			item.heartNeededToBuy = SaveData.HeartNeeded (item.itemName);
-			item.heartNeededToUpgrade = item.heartNeededToBuy * 1.2f;
+			item.heartGenPerLevel = item.heartGenRate * item.genRateMultiplier;
+			item.heartNeededToUpgrade = item.heartNeededToBuy * Item.levelMultiplier;
 			item.currentLevel = 1;
 			item.boughtByKana = false;
 			item.boughtByOmochi = false;
@@ -494,7 +495,8 @@ public class GameManager : MonoBehaviour {
 			Item item = SaveData.LoadItem (Item.GetItemNameByIndex (i));
 			item.heartNeededToBuy = SaveData.HeartNeeded (item.itemName);
 			item.heartGenRate = SaveData.HeartGen (item.itemName);
-			item.heartNeededToUpgrade = item.heartNeededToBuy * 1.2f;
+			item.heartGenPerLevel = item.heartGenRate * item.genRateMultiplier;
+			item.heartNeededToUpgrade = item.heartNeededToBuy * Item.levelMultiplier;
 			item.currentLevel = 1;
 			item.boughtByKana = false;
 			item.boughtByOmochi = false;

@@ -67,7 +67,7 @@ public class InitStatusDialog : MonoBehaviour
 
     name.text = currCharacter.name;
     // Day count is 1-based.
-    day.text = (GameManager.GetNumberOfDayPassed() + 1).ToString("#");
+    day.text = (Math.Floor(GameManager.GetNumberOfDayPassed()) + 1).ToString("#");
     tap.text = ZombieUtils.FormatStringNumber(SaveData.LoadTapNum().ToString("#"), ",");
     grandTap.text = ZombieUtils.FormatStringNumber((SaveData.LoadGrandTapNum() + SaveData.LoadTapNum()).ToString("#"), ",");
     UpdateHeartNum();

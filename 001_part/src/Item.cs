@@ -16,7 +16,7 @@ public class Item
 
 	public double heartGenPerLevel;
 	public double heartNeededToUpgrade;
-	double genRateMultiplier = 1.05;
+	public double genRateMultiplier = 1.05;
 	
 	public bool boughtByOmochi;
 	public bool boughtByPotechi;

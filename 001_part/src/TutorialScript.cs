@@ -1068,6 +1068,9 @@ public class TutorialScript : MonoBehaviour {
     //エンディング始まり(画面外にすでに出している吹き出しメニューを閉じる)
     IEnumerator Ending1()
     {
+        // Set at once, so GameManager starts no second ending while this one waits.
+        GameManager.isEnding = true;
+
         // The step waits until OverlayCanvas has at most one child, so that dialogs that are
         // already open close before the ending starts.
         var overlay = GameObject.Find("OverlayCanvas").transform;
@@ -1086,8 +1089,6 @@ public class TutorialScript : MonoBehaviour {
         // array.
         endingSteps = new bool[17];
         DisableAllButtonExcept(null);
-
-        GameManager.isEnding = true;
 
         GameObject.Find("Character").GetComponent<CharacterMoving>().MoveToCenter();
 

@@ -30,6 +30,7 @@ namespace UnityEngine
 
 		public const float Step = 0.02f;
 		public float time;
+		long frameCount;
 		public readonly List<GameObject> objects = new List<GameObject> ();
 		public readonly List<Coroutine> coroutines = new List<Coroutine> ();
 		public readonly List<Invocation> invokes = new List<Invocation> ();
@@ -130,7 +131,7 @@ namespace UnityEngine
 
 		public void Frame ()
 		{
-			time += Step;
+			time = (float) (++frameCount * (double) Step);
 			foreach (MonoBehaviour mb in Behaviours ().ToList ())
 				if (!mb.destroyed && mb.enabled && !mb.started) { mb.started = true; mb.Call ("Start"); }
 			foreach (MonoBehaviour mb in Behaviours ().ToList ())
