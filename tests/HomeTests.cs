@@ -68,6 +68,7 @@ public class HomeTests : World
 		Assert.Equal ("1,237,256", TextOf ("HeartText"));
 		Assert.Equal ("26/ 秒", TextOf ("HeartPerSecondText"));
 		Assert.Equal ("1237256", SaveData.LoadHeartNum ().ToString ());
+		Assert.Equal ("2689", SaveData.LoadEarnedHeartNum ().ToString ());
 		Assert.Equal ("3", TextOf ("NumDayText"));
 		Assert.Equal (Vector3.one, Scale ("Badge1"));
 		Assert.Equal (Vector3.one, Scale ("Badge2"));
@@ -97,6 +98,12 @@ public class HomeTests : World
 		Host.Run (3.5f);
 		Assert.True (SaveData.LoadItem (SaveData.ITEM_1).BuyItem ());
 		Host.Run (2.5f);
+		Assert.NotNull (GameObject.Find ("BoxHeart(Clone)"));
+		// Buying more mid-interval leaves more ticks counted than the new, shorter interval.
+		Host.Run (1.5f);
+		GameManager.AddHeartNum (BigInteger.Parse ("1" + new string ('0', 30)));
+		for (int i = 1; i < 6; i++) Assert.True (SaveData.LoadItem (Item.GetItemNameByIndex (i)).BuyItem ());
+		Host.Run (4f);
 		Assert.NotNull (GameObject.Find ("BoxHeart(Clone)"));
 
 		GameManager.isEnding = true;

@@ -155,7 +155,9 @@ public class ShopTests : World
 		Assert.False (SaveData.LoadDinner ("みそしる").isBought ());
 
 		Host.Tap (rows.GetChild (0).gameObject);
+		Host.Tap (rows.GetChild (0).gameObject);
 		Assert.True (SaveData.LoadDinner ("おにぎり").isBought ());
+		Assert.Equal (1, GameManager.totalUnlockedDinner);
 		var hearts = new HashSet<Object> ();
 		for (int i = 0; i < 250; i++) {
 			hearts.UnionWith (Object.FindObjectsOfType (typeof (FlyHeart)));

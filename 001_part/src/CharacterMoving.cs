@@ -465,7 +465,7 @@ public class CharacterMoving : MonoBehaviour {
 		// Ending the game leaves this loop early so the play step can exit at once.
 		while (sqrRmeainingDistance > deltaPosition && !GameManager.isEnding) {
 			if (!DragUI.isJump && !DragUI.stopMoving) {
-				Vector2 newPosition = Vector2.MoveTowards (gameObject.transform.position, itemPos, inverseMoveTime * Time.deltaTime);
+				Vector2 newPosition = Vector2.MoveTowards (gameObject.transform.position, itemPos, scale * inverseMoveTime * Time.deltaTime);
 				rigid.MovePosition (newPosition);
 			}
 			sqrRmeainingDistance = (transform.position - itemPos).sqrMagnitude;	

@@ -40,13 +40,13 @@ public class Dinner
 	public static void SetData(Dinner item, GameObject tempItem, Sprite d)
 	{
 		string dinnerDes = string.Empty;
-		string descriptionTxt = SaveData.DinnerDescription(item.dinnerName);
+		string descriptionTxt = SaveData.DinnerDescription(item.dinnerName).Replace(" ", string.Empty);
 		for (int i = 0; i < descriptionTxt.Length; i++)
 		{
 			dinnerDes = dinnerDes + descriptionTxt[i] + "<size=1> </size>";
 		}
 		tempItem.transform.Find("Available/ItemInformation/ItemName").GetComponent<Text>().text = item.dinnerName;
-		tempItem.transform.Find("Available/ItemInformation/ItemDescription").GetComponent<Text>().text = string.Empty + dinnerDes.Replace(" ", string.Empty);
+		tempItem.transform.Find("Available/ItemInformation/ItemDescription").GetComponent<Text>().text = string.Empty + dinnerDes;
 		tempItem.transform.Find("Available/ItemIcon").GetComponent<Image>().sprite = d;
 		tempItem.transform.Find("Available/ItemInformation/ItemGenRate/ItemGenRateText").GetComponent<Text>().text = string.Empty + ZombieUtils.FormatStringNumber(item.heartGeneratedPerTap.ToString("#"), ",");		
 		

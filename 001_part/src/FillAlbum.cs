@@ -304,6 +304,7 @@ public class FillAlbum : MonoBehaviour
 			tex.Apply();
 
 			byte[] byteArray = tex.EncodeToPNG();
+			Destroy(tex);
 
 			// Plain concatenation, not Path.Combine, so any separator has to come from
 			// albumFileName. An existing file is overwritten.

@@ -49,6 +49,7 @@ public class FillDinner : MonoBehaviour
 			if (item.isBought () == false && item.canBuy () == true) {
 				tempItem.GetComponent<Button> ().OnClickAsObservable ()
 					.Subscribe (_ => {
+						tempItem.GetComponent<Button> ().onClick.RemoveAllListeners ();
 						tempItem.transform.Find("Available").GetComponent<Image>().sprite = availYellow;
 						item.BuyDinner ();
 						GameManager.RefreshDinnerState ();
@@ -86,7 +87,7 @@ public class FillDinner : MonoBehaviour
 			yield return new WaitForSeconds( 0.1f );
 		}
 
-		tempItem.transform.Find("Available").GetComponent<Image>().sprite = availWhite;
+		if (tempItem) tempItem.transform.Find("Available").GetComponent<Image>().sprite = availWhite;
 		InitItems ();
 	}
 

@@ -260,6 +260,7 @@ public class GameManager : MonoBehaviour {
 			grandTotal = MAX_HEART_NUM;
 		}
 		SaveData.SaveEarnedHeartNum (grandTotal);
+		old = grandTotal;
 		Debug.Log ("Heart after adding background generated: " + heartNum);
 	}
 	

@@ -90,7 +90,7 @@ public class Item
 
 	public bool isEligibleForLevelUp()
 	{
-		return GameManager.GetHeartNum() > new System.Numerics.BigInteger(this.heartNeededToUpgrade.ToString("#"));
+		return GameManager.GetHeartNum() >= new System.Numerics.BigInteger(this.heartNeededToUpgrade.ToString("#"));
 	}
 
 	public bool LevelUp()

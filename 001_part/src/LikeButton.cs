@@ -64,7 +64,7 @@ public class LikeButton : MonoBehaviour
     // Example: 1 item gives delta 10, so 11 ticks of 0.2 s = 2.2 s; 10 items give delta 1, so
     // every 0.4 s.
     int delta = 11 - GameManager.totalBoughtItems;
-    if (count == delta) {
+    if (count >= delta) {
       StartCoroutine(CreateHeart(heartNumberPerTouch));
       count = 0;
     }

@@ -65,9 +65,11 @@ public class OpeningTutorial : MonoBehaviour
     IEnumerator ShowLetterByLetter(string message)
     {
         // Starts at 1 so the first frame shows one character. The loop never shows the whole
-        // message; the write after it does, whether typing finished or a tap cut it short.
+        // message; the write after it does, whether typing finished or a tap cut it short, unless
+        // the step has already moved on to the next message.
         int index = 1;
-        while (!arrowTapped && index < message.Length)
+        int step = stepCounter;
+        while (!arrowTapped && step == stepCounter && index < message.Length)
         {
             string temp = message.Substring(0, index);
             // Jumps to the matching markEnd so the partial text never holds an unclosed color tag.
@@ -88,7 +90,8 @@ public class OpeningTutorial : MonoBehaviour
             index++;
             yield return new WaitForSeconds(SHOW_CHARACTER_DELAY);
         }
-        GameObject.Find("TutorialBottomText").GetComponent<Text>().text = FormatStringColor(message);
+        if (step == stepCounter)
+            GameObject.Find("TutorialBottomText").GetComponent<Text>().text = FormatStringColor(message);
     }
 
     string FormatStringColor(string temp)

@@ -129,6 +129,7 @@ public class TwitterButton : MonoBehaviour {
 		}
 		if (File.Exists (filePath)) {
 			fileData = System.IO.File.ReadAllBytes (filePath);
+			Destroy (tex);
 			// LoadImage resizes the texture to the image, so the 2x2 starting size does not
 			// matter.
 			tex = new Texture2D (2, 2);
@@ -137,6 +138,7 @@ public class TwitterButton : MonoBehaviour {
 			CoroutineWithData cd = new CoroutineWithData (this, API.UploadImage (tex, CONSUMER_KEY, CONSUMER_SECRET, 
 				m_AccessTokenResponse.Token, m_AccessTokenResponse.TokenSecret, m_AccessTokenResponse, OnPostTweet));
 			yield return cd.coroutine;
+			Destroy (tex);
 			Debug.Log((string)"result is " + cd.result);
 			// The upload result text is passed on to PostTweet as its last argument.
 			string result = cd.result.ToString();

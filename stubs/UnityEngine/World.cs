@@ -189,9 +189,8 @@ namespace UnityEngine
 				objects.Remove (g);
 				return;
 			}
-			var comp = (Component)obj;
-			comp.destroyed = true;
-			if (comp is MonoBehaviour mb) {
+			obj.destroyed = true;
+			if (obj is MonoBehaviour mb) {
 				invokes.RemoveAll (i => i.owner == mb);
 				foreach (Coroutine co in coroutines.Where (c => c.owner == mb)) co.done = true;
 				mb.Call ("OnDestroy");
