@@ -101,7 +101,7 @@ public class HomeTests : World
 		Assert.NotNull (GameObject.Find ("BoxHeart(Clone)"));
 		// Buying more mid-interval leaves more ticks counted than the new, shorter interval.
 		Host.Run (1.5f);
-		GameManager.AddHeartNum (BigInteger.Parse ("1" + new string ('0', 30)));
+		GameManager.AddHeartNum (GameManager.MAX_HEART_NUM);
 		for (int i = 1; i < 6; i++) Assert.True (SaveData.LoadItem (Item.GetItemNameByIndex (i)).BuyItem ());
 		Host.Run (4f);
 		Assert.NotNull (GameObject.Find ("BoxHeart(Clone)"));
